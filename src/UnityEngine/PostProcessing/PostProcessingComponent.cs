@@ -1,0 +1,46 @@
+namespace UnityEngine.PostProcessing
+{
+    /// <summary>
+    /// name is fixed at construction. dirty is the only field still writable afterwards.
+    /// </summary>
+    public sealed class GetSetAttribute : PropertyAttribute
+    {
+        public readonly string name;
+        public bool dirty;
+
+        public GetSetAttribute(string name)
+        {
+            this.name = name;
+        }
+    }
+
+    /// <summary>
+    /// Only carries the bound. This attribute does not clamp anything itself.
+    /// </summary>
+    public sealed class MinAttribute : PropertyAttribute
+    {
+        public readonly float min;
+
+        public MinAttribute(float min)
+        {
+            this.min = min;
+        }
+    }
+
+    public sealed class TrackballAttribute : PropertyAttribute
+    {
+        public readonly string method;
+
+        public TrackballAttribute(string method)
+        {
+            this.method = method;
+        }
+    }
+
+    public sealed class TrackballGroupAttribute : PropertyAttribute
+    {
+        public TrackballGroupAttribute()
+        {
+        }
+    }
+}
