@@ -242,6 +242,7 @@ public class RoundMediator : MonoBehaviour
         EventManager.Unsubscribe(EventsID.FIRE, Fire);
         EventManager.Unsubscribe(EventsID.CHOSE_SPIES, OnChoseSpies);
         EventManager.Unsubscribe(EventsID.START_ROUND, StartRound);
+        EventManager.Unsubscribe(EventsID.ASK_NEW_PATTERN, SendNewPattern);
     }
 
     void SendNewPattern(EventArgs e)
