@@ -258,24 +258,19 @@ public class RoundTests
         typeof(RoundMediator).GetMethod("ProcessMovement", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(round, null);
     }
 
+    /// <summary>
+    /// Moves the cop's cursor onto the tile, a press a step.
+    /// </summary>
     private static void Aim(Vector2Int tile)
     {
         Vector2Int cursor = Play.Tile(Play.Positions()["Cursor"]);
-        for (; cursor.x < tile.x; cursor.x++)
+        for (int x = cursor.x; x != tile.x; x += x < tile.x ? 1 : -1)
         {
-            Play.Run("HorizontalK2 1");
+            Play.Run(x < tile.x ? "HorizontalK2 1" : "HorizontalK2 -1");
         }
-        for (; cursor.x > tile.x; cursor.x--)
+        for (int y = cursor.y; y != tile.y; y += y < tile.y ? 1 : -1)
         {
-            Play.Run("HorizontalK2 -1");
-        }
-        for (; cursor.y < tile.y; cursor.y++)
-        {
-            Play.Run("VerticalK2 -1");
-        }
-        for (; cursor.y > tile.y; cursor.y--)
-        {
-            Play.Run("VerticalK2 1");
+            Play.Run(y < tile.y ? "VerticalK2 -1" : "VerticalK2 1");
         }
     }
 }

@@ -33,7 +33,7 @@ namespace UnityEngine
 
         internal override bool IsDestroyed => this.destroyed;
 
-        public bool activeInHierarchy => this.active && (this.transform.parent == null || this.transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => this.active && (this.transform.parent == null || this.transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {

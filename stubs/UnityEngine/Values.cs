@@ -55,7 +55,7 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
     }
 
-    public struct Vector2Int : IEquatable<Vector2Int>
+    public struct Vector2Int
     {
         public Vector2Int(int x, int y)
         {
@@ -63,16 +63,14 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public int x { get; set; }
-        public int y { get; set; }
+        public int x { get; }
+        public int y { get; }
 
         public static bool operator ==(Vector2Int a, Vector2Int b) => a.x == b.x && a.y == b.y;
         public static bool operator !=(Vector2Int a, Vector2Int b) => !(a == b);
 
-        public bool Equals(Vector2Int other) => this == other;
         public override bool Equals(object other) => other is Vector2Int v && this == v;
         public override int GetHashCode() => HashCode.Combine(this.x, this.y);
-        public override string ToString() => "(" + this.x + ", " + this.y + ")";
     }
 
     /// <summary>
