@@ -35,7 +35,7 @@ public class CharacterAI : MonoBehaviour
         this.patternIndex = 0;
         this.id = id;
         this.scriptableCharacter = scriptableCharacter;
-        this.playerSelected = Player.None;
+        this.PlayerControl(Player.None);
         this.LastInformationMovement = null;
         this.CurrentTilePosition = currentTilePosition;
         this.transform.position = new Vector3(currentTilePosition.x, 0, currentTilePosition.y);
@@ -67,6 +67,11 @@ public class CharacterAI : MonoBehaviour
                 EventManager.Unsubscribe(EventsID.CANCEL, SetOrienationStay);
             }
         }
+    }
+
+    private void OnDestroy()
+    {
+        this.PlayerControl(Player.None);
     }
 
     private void SetOrienationUp(EventArgs e)

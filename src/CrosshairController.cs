@@ -17,6 +17,11 @@ public class CrosshairController : MonoBehaviour
         EventManager.Subscribe(EventsID.START_ROUND, SetStarted);
     }
 
+    private void OnDestroy()
+    {
+        EventManager.Unsubscribe(EventsID.START_ROUND, SetStarted);
+    }
+
     private void SetStarted(EventArgs args)
     {
         this.started = true;
@@ -29,9 +34,9 @@ public class CrosshairController : MonoBehaviour
             RaycastHit hit;
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 
-            // Only the collider's own object is checked for CharacterAI, not its parents. The mask
-            // field is not passed to the raycast.
-            if (Physics.Raycast(ray, out hit, this.range))
+            // Only the collider's own object is checked for CharacterAI, not its parents. Colliders
+            // outside the mask field's layers are passed through.
+            if (Physics.Raycast(ray, out hit, this.range, this.mask))
             {
                 CharacterAI characterAI = hit.transform.GetComponent<CharacterAI>();
 

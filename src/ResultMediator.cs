@@ -41,6 +41,7 @@ public class ResultMediator : MonoBehaviour
         EventManager.Fire(EventsID.SWITCH_MENU, null);
         // Unsubscribes here because this class has no OnDestroy that would drop the FIRE handler.
         EventManager.Unsubscribe(EventsID.FIRE, End);
+        EventManager.Unsubscribe(EventsID.DISPLAY_RESULT, Init);
         SceneManager.LoadScene(ScenesID.MENU);
     }
 

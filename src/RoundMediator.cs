@@ -286,6 +286,7 @@ public class RoundMediator : MonoBehaviour
     {
         if (spy.LastInformationMovement.characterBumped == targetId)
         {
+            started = false;
             EventManager.Fire(EventsID.SPY_SUCESS, null);
             spyWon.DOScale(1, scaleDuration).OnComplete(() =>
             {
@@ -402,6 +403,12 @@ public class RoundMediator : MonoBehaviour
 
     void OnShotEvent(EventArgs args)
     {
+        // Once the round has ended, by a shot or the spy's bump, later shots are ignored.
+        if (!started)
+        {
+            return;
+        }
+        started = false;
         ShotArgs shotArgs = args as ShotArgs;
         
         // Hitting the spy ends the round at once. This is the only place RoundArgs is true.

@@ -28,7 +28,8 @@ public class SoundManager : MonoBehaviour
     {
         // loop is set before playing so the background clip repeats.
         loopsource.loop = true;
-        loopsource.PlayOneShot(loop);
+        loopsource.clip = loop;
+        loopsource.Play();
         EventManager.Subscribe(EventsID.COPS_FAIL, PlayCopsFail);
         EventManager.Subscribe(EventsID.SWITCH_MENU, SwitchMenu);
         EventManager.Subscribe(EventsID.SPY_SUCESS, SpySuccess);

@@ -58,7 +58,7 @@ public class World
         {
             Tile tile = GetTile(placedObstacle.pos);
             // An anchor tile already held by an earlier obstacle is logged and skipped.
-            if (!tile.IsObstacleOccuped())
+            if (tile == null || !tile.IsObstacleOccuped())
             {
                 // The id is drawn even when placement fails, so obstacle ids may have gaps.
                 int id = Utils.GetId();

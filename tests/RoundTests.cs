@@ -92,13 +92,18 @@ public class RoundTests
     {
         Play.Boot();
         Play.StandStill();
-        string target = Play.Portrait(Play.ToRound(), "TargetPortrait");
-        Vector3 at = Play.Positions()[target];
+        string round = Play.ToRound();
+        string target = Play.Portrait(round, "TargetPortrait");
+        Dictionary<string, Vector3> positions = Play.Positions();
+        Vector3 at = positions[target];
         string click = "click " + at.x + " " + at.z;
+        new GameObject("Scenery").AddComponent<Collider>().transform.position = new Vector3(at.x, 5, at.z);
 
         Assert.Equal("", Play.Run(click));
         Play.Intro();
         Assert.Equal("sound copsFail\n", Play.Run(click));
+        Vector3 spy = positions[Play.Portrait(round, "SpyPortrait")];
+        Assert.Equal("", Play.Run("click " + spy.x + " " + spy.z));
     }
 
     [Fact]
@@ -116,16 +121,19 @@ public class RoundTests
         Vector2Int to = Play.Tile(positions[target]);
 
         string printed = "";
+        Vector2Int at = from;
         while (from != to)
         {
             bool across = from.x != to.x;
             int ahead = across ? (to.x - from.x + 10) % 10 : (to.y - from.y + 10) % 10;
             int step = ahead <= 5 ? 1 : -1;
             printed = Play.Run((across ? "HorizontalK1 " + step : "VerticalK1 " + -step), "wait 2");
+            at = from;
             from = across ? new Vector2Int((from.x + step + 10) % 10, from.y) : new Vector2Int(from.x, (from.y + step + 10) % 10);
         }
 
         Assert.Contains("sound spySuccess", printed);
+        Assert.Equal("", Play.Run("click " + at.x + " " + at.y));
         Assert.Contains("text RoundCounter: Round: 2/3", Play.Run("wait 1"));
     }
 

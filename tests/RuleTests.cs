@@ -41,7 +41,8 @@ public class RuleTests
             Place(rock, 1, 1),
             Place(rock, 3, 0),
             Place(house, 2, 0),
-            Place(house, 3, 3));
+            Place(house, 3, 3),
+            Place(rock, 4, 1));
 
         World world = new World();
         world.InitWorld(0, Difficulty.Easy);

@@ -109,7 +109,7 @@ public class StartTests
     [Fact]
     public void TheLoopPlaysAtStartAndSoundsOutliveSceneLoads()
     {
-        Assert.StartsWith("scene Preloading\nsound loop\n", Play.Boot());
+        Assert.StartsWith("scene Preloading\nsound loop looping\n", Play.Boot());
         Assert.StartsWith("sound switchMenu\n", Play.Run("FireK1"));
         Assert.StartsWith("sound switchMenu\n", Play.Run("CancelK1"));
     }

@@ -80,11 +80,19 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The speakers are the console: a sound played prints its clip's name.
+    /// The speakers are the console: a sound played prints its clip's name, and "looping" after it
+    /// when Play starts a clip that repeats. A one-shot plays once whatever loop says.
     /// </summary>
     public class AudioSource : Component
     {
         public bool loop { get; set; }
+
+        public AudioClip clip { get; set; }
+
+        public void Play()
+        {
+            Engine.Show(this.gameObject, "sound " + this.clip.name + (this.loop ? " looping" : ""));
+        }
 
         public void PlayOneShot(AudioClip clip)
         {

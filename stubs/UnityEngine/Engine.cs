@@ -110,11 +110,16 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Prints a line for an object of the running game.
+        /// Prints a line for an object of the running game. As in the engine, a destroyed object
+        /// can no longer be changed.
         /// </summary>
         internal static void Show(GameObject gameObject, string line)
         {
-            if (!gameObject.asset && !gameObject.destroyed)
+            if (gameObject.destroyed)
+            {
+                throw new InvalidOperationException(line + ": the object has been destroyed");
+            }
+            if (!gameObject.asset)
             {
                 Console.WriteLine(line);
             }

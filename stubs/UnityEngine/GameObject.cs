@@ -31,6 +31,8 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
 
+        public int layer { get; set; }
+
         internal override bool IsDestroyed => this.destroyed;
 
         internal bool activeInHierarchy => this.active && (this.transform.parent == null || this.transform.parent.gameObject.activeInHierarchy);
@@ -91,6 +93,7 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(this.name + "(Clone)");
             copy.active = this.active;
+            copy.layer = this.layer;
             var parts = new Dictionary<Object, Object> { { this, copy } };
             foreach (Component component in this.components)
             {

@@ -88,15 +88,17 @@ namespace UnityEngine
     public static class Physics
     {
         /// <summary>
-        /// The nearest active object with a Collider whose unit box the ray meets within maxDistance.
+        /// The nearest active object with a Collider, on a layer of layerMask, whose unit box the ray
+        /// meets within maxDistance.
         /// </summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();
             float nearest = maxDistance;
             foreach (GameObject gameObject in Engine.Shown())
             {
-                float? distance = gameObject.GetComponent<Collider>() != null ? Enter(ray, gameObject.transform.position) : null;
+                bool hittable = gameObject.GetComponent<Collider>() != null && (layerMask & (1 << gameObject.layer)) != 0;
+                float? distance = hittable ? Enter(ray, gameObject.transform.position) : null;
                 if (distance <= nearest)
                 {
                     nearest = distance.Value;

@@ -97,8 +97,17 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// One bit a layer: an object on layer n is in the mask when bit n is set.
+    /// </summary>
     public struct LayerMask
     {
+        public int value { get; set; }
+
+        public static implicit operator int(LayerMask mask)
+        {
+            return mask.value;
+        }
     }
 
     public static class Mathf
