@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 6 to 11, the round and the match played through the start, and the rules they rest on.
+/// The round and the match played through the start, and the rules they rest on.
 /// </summary>
 public class RoundTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on: the event bus, World, Tile and Extensions.
+/// The rules the game rests on: the event bus, World, Tile and Extensions.
 /// </summary>
 public class RuleTests
 {

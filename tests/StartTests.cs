@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 5 and 12: boot, input devices, menu, credits, lobby and sound, played through the start.
+/// Boot, input devices, menu, credits, lobby and sound, played through the start.
 /// </summary>
 public class StartTests
 {
