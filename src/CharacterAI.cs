@@ -78,32 +78,32 @@ public class CharacterAI : MonoBehaviour
     {
         // Every controlled character receives every player's input, so each handler ignores events
         // from other players.
-        PlayerInputArg a = e as PlayerInputArg;
-        if (a.Player == playerSelected)
+        PlayerInputArg playerInputArgs = e as PlayerInputArg;
+        if (playerInputArgs.Player == playerSelected)
             lastUserOrientation = Orientation.Up;
     }
     private void SetOrienationDown(EventArgs e)
     {
-        PlayerInputArg a = e as PlayerInputArg;
-        if (a.Player == playerSelected)
+        PlayerInputArg playerInputArgs = e as PlayerInputArg;
+        if (playerInputArgs.Player == playerSelected)
             lastUserOrientation = Orientation.Down;
     }
     private void SetOrienationLeft(EventArgs e)
     {
-        PlayerInputArg a = e as PlayerInputArg;
-        if (a.Player == playerSelected)
+        PlayerInputArg playerInputArgs = e as PlayerInputArg;
+        if (playerInputArgs.Player == playerSelected)
             lastUserOrientation = Orientation.Left;
     }
     private void SetOrienationRight(EventArgs e)
     {
-        PlayerInputArg a = e as PlayerInputArg;
-        if (a.Player == playerSelected)
+        PlayerInputArg playerInputArgs = e as PlayerInputArg;
+        if (playerInputArgs.Player == playerSelected)
             lastUserOrientation = Orientation.Right;
     }
     private void SetOrienationStay(EventArgs e)
     {
-        PlayerInputArg a = e as PlayerInputArg;
-        if (a.Player == playerSelected)
+        PlayerInputArg playerInputArgs = e as PlayerInputArg;
+        if (playerInputArgs.Player == playerSelected)
             lastUserOrientation = Orientation.Stay;
     }
 
@@ -136,10 +136,10 @@ public class CharacterAI : MonoBehaviour
     /// </summary>
     public bool Move(InformationMovement currentInformation)
     {
-        Orientation pattern = GetNextMovement();
+        Orientation nextMovement = GetNextMovement();
         bool isATileMove = false;
 
-        if (pattern == Orientation.Stay)
+        if (nextMovement == Orientation.Stay)
         {
             Idle();
         }
@@ -193,9 +193,9 @@ public class CharacterAI : MonoBehaviour
     {
         // This calls GetNextMovement again and reads the same step Move just read, because the
         // index has not advanced yet. The half-tile punch points toward the blocked direction.
-        Orientation pattern = GetNextMovement();
+        Orientation nextMovement = GetNextMovement();
         Vector2 displacementDir = Vector2.zero;
-        switch (pattern)
+        switch (nextMovement)
         {
             case Orientation.Stay:
                 break;

@@ -94,9 +94,9 @@ public class GameManager : Singleton<GameManager>
     /// Result and round screens are told what to show only after their scene has loaded, so their
     /// mediators are subscribed by then.
     /// </summary>
-    private void SceneManager_sceneLoaded(Scene arg0, LoadSceneMode arg1)
+    private void SceneManager_sceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (arg0.name == ScenesID.RESULT)
+        if (scene.name == ScenesID.RESULT)
         {
             if (spyWin)
             {
@@ -106,7 +106,7 @@ public class GameManager : Singleton<GameManager>
             }
             EventManager.Fire(EventsID.DISPLAY_RESULT, new ResultMediator.ResultArgs(spyWin, gameObject));
         }
-        else if (arg0.name == ScenesID.ROUND)
+        else if (scene.name == ScenesID.ROUND)
         {
             EventManager.Fire(EventsID.UPDATE_ROUND, new RoundHUDMediator.RoundCountArgs(roundNumber));
         }

@@ -53,11 +53,11 @@ public class RoundHUDMediator : MonoBehaviour
         EventManager.Unsubscribe(EventsID.UPDATE_ROUND, CountRound);
     }
 
-    private void CountRound(EventArgs a)
+    private void CountRound(EventArgs args)
     {
-        RoundCountArgs b = a as RoundCountArgs;
+        RoundCountArgs roundCountArgs = args as RoundCountArgs;
         // The total shown is fixed at 3 and does not follow GameManager's roundCount.
-        roundCOunter.text = "Round: " + b.round + "/3";
+        roundCOunter.text = "Round: " + roundCountArgs.round + "/3";
     }
 
     private void ShowPatternsScreen(EventArgs args)

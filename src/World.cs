@@ -188,37 +188,37 @@ public class World
     /// </summary>
     private void SelectSpyAndTarget()
     {
-        float ammount;
-        float valor = float.MinValue;
+        float distance;
+        float maxDistance = float.MinValue;
 
         CharacterAI target = null;
-        CharacterAI karakter = null;
+        CharacterAI spy = null;
         CharacterAI character = null;
         Vector3 initialPosition = Vector3.zero;
         foreach (var charactersId in CharacterDict.Keys)
         {
-            if (karakter == null)
+            if (spy == null)
             {
-                karakter = CharacterDict[charactersId];
-                initialPosition = karakter.transform.position;
+                spy = CharacterDict[charactersId];
+                initialPosition = spy.transform.position;
             }
             else
             {
                 character = CharacterDict[charactersId];
-                ammount = Vector3.Distance(initialPosition, character.transform.position);
+                distance = Vector3.Distance(initialPosition, character.transform.position);
                 // The strict comparison keeps the first of equally distant characters.
-                if (ammount > valor)
+                if (distance > maxDistance)
                 {
                     target = character;
-                    valor = ammount;
+                    maxDistance = distance;
                 }
             }
         }
         
-        EventManager.Fire(EventsID.CHOSE_SPIES, new RoundMediator.SpySelectedArgs(karakter.Id,
+        EventManager.Fire(EventsID.CHOSE_SPIES, new RoundMediator.SpySelectedArgs(spy.Id,
             target.Id));
         
-        EventManager.Fire(EventsID.CHOSE_SPIES_CHARACTERS, new SpyScreen.SpiesArgs(karakter.ScriptableCharacter.Sprite,
+        EventManager.Fire(EventsID.CHOSE_SPIES_CHARACTERS, new SpyScreen.SpiesArgs(spy.ScriptableCharacter.Sprite,
             target.ScriptableCharacter.Sprite));
     }
 
