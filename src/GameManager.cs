@@ -60,7 +60,7 @@ public class GameManager : Singleton<GameManager>
         // the round scene loads.
         roundCount = gameStartArgs.roundCount;
         roundNumber = 1;
-        EventManager.Fire(EventsID.UPDATE_ROUND, new RoundHUDMediator.RoundCountArgs(1));
+        EventManager.Fire(EventsID.UPDATE_ROUND, new RoundHUDMediator.RoundCountArgs(roundNumber));
         SpyPlayer = gameStartArgs.spyPlayer;
         CopPlayer = gameStartArgs.copPlayer;
 

@@ -183,10 +183,8 @@ public class LobbyMediator : MonoBehaviour
 
     public void OnClickStart()
     {
-        // Casts rely on Player1 being 1 and Player2 being 2, the same convention InputManager
-        // uses.
-        var spyPlayer = (Player)(index == 0 ? 1 : 2);
-        var copPlayer = (Player)(index == 0 ? 2 : 1);
+        var spyPlayer = index == 0 ? Player.Player1 : Player.Player2;
+        var copPlayer = index == 0 ? Player.Player2 : Player.Player1;
 
         EventManager.Fire(EventsID.SWITCH_MENU, null);
         EventManager.Fire(EventsID.GAME_START, new GameManager.GameStartArgs(roundCount, spyPlayer, copPlayer));

@@ -1,5 +1,5 @@
 /// <summary>
-/// Who sends an input. Player1 must equal 1: InputManager and LobbyMediator cast ints to it.
+/// Who sends an input. Player1 must equal 1: InputManager casts ints to it.
 /// </summary>
 public enum Player
 {
