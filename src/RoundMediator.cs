@@ -302,8 +302,7 @@ public class RoundMediator : MonoBehaviour
     {
         for (int i = 0; i < InformationMovementList.Count; i++)
         {
-            InformationMovement informationMovement = InformationMovementList[i];
-            UpdateWorld(informationMovement);
+            UpdateWorld(InformationMovementList[i]);
         }
     }
 

@@ -52,9 +52,7 @@ public class World
 
     private void FillWorldWithObstacles()
     {
-        var obstacle = Map.Obstacles;
-
-        foreach (var placedObstacle in obstacle)
+        foreach (var placedObstacle in Map.Obstacles)
         {
             Tile tile = GetTile(placedObstacle.pos);
             // An anchor tile already held by an earlier obstacle is logged and skipped.
