@@ -111,9 +111,9 @@ public class World
                 }
                 else
                 {
-                    foreach (var tileList in tileToPositionObstacle)
+                    foreach (var claimedTile in tileToPositionObstacle)
                     {
-                        tileList.RemoveObstacle();
+                        claimedTile.RemoveObstacle();
                     }
                     tileToPositionObstacle.Clear();
                     return false;
@@ -193,16 +193,16 @@ public class World
         CharacterAI spy = null;
         CharacterAI character = null;
         Vector3 initialPosition = Vector3.zero;
-        foreach (var charactersId in CharacterDict.Keys)
+        foreach (var characterId in CharacterDict.Keys)
         {
             if (spy == null)
             {
-                spy = CharacterDict[charactersId];
+                spy = CharacterDict[characterId];
                 initialPosition = spy.transform.position;
             }
             else
             {
-                character = CharacterDict[charactersId];
+                character = CharacterDict[characterId];
                 distance = Vector3.Distance(initialPosition, character.transform.position);
                 // The strict comparison keeps the first of equally distant characters.
                 if (distance > maxDistance)
